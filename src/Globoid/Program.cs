@@ -1,0 +1,8 @@
+namespace Globoid {
+    static class Program {
+        static void Main(string[] args) {
+            using (MainGame game = new MainGame())
+                game.Run();
+        }
+    }
+}
