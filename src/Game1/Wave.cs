@@ -632,7 +632,7 @@ namespace Globoid
             {
                 spriteBatch.DrawString(menuB, "Trial ends at level " + 120, new Vector2(120, 90), new Color(72, 168, 242, 120));
             }
-            spriteBatch.DrawString(levelFont, this.level.ToString(), new Vector2(90, 425), new Color(72, 168, 242, white.A));
+            spriteBatch.DrawString(levelFont, this.level.ToString(), new Vector2(90, 425), new Color(72, 168, 242, (int)white.A));
 
             // What ScreenObjects are in our screen?
             foreach (ScreenSprite sprite in screenSprites)
@@ -641,7 +641,7 @@ namespace Globoid
             }
 
             spriteBatch.Draw(overlay, Vector2.Zero, currentColor);
-            spriteBatch.DrawString(bombFont, this.bombCount.ToString(), new Vector2(960, 140), new Color(138, 113, 220, white.A));
+            spriteBatch.DrawString(bombFont, this.bombCount.ToString(), new Vector2(960, 140), new Color(138, 113, 220, (int)white.A));
             if (!isPlayerDead)
             {
                 spriteBatch.Draw(player, playerRealVector, Color.White);
