@@ -15,8 +15,31 @@ static class GamePlay
     [DllImport("libSDL2-2.0.so.0")] static extern IntPtr SDL_JoystickOpen(int index);
     [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte down);
     [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+    [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickDetachVirtual(int index);
+    [DllImport("libSDL2-2.0.so.0")] static extern uint SDL_GetWindowID(IntPtr window);
+    [DllImport("libSDL2-2.0.so.0")] static extern int SDL_PushEvent(byte[] sdlEvent);
 
     static IntPtr pad;
+
+    public static void Connect()
+    {
+        pad = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
+    }
+
+    public static void Disconnect()
+    {
+        SDL_JoystickDetachVirtual(0);
+    }
+
+    // The window's focus, as the window system reports it: SDL_WINDOWEVENT, FOCUS_GAINED or FOCUS_LOST.
+    public static void Focus(Game game, bool gained)
+    {
+        byte[] sdlEvent = new byte[56];
+        BitConverter.GetBytes(0x200).CopyTo(sdlEvent, 0);
+        BitConverter.GetBytes(SDL_GetWindowID(game.Window.Handle)).CopyTo(sdlEvent, 8);
+        sdlEvent[12] = (byte)(gained ? 12 : 13);
+        SDL_PushEvent(sdlEvent);
+    }
 
     public static void Button(int button, bool down)
     {
@@ -32,17 +55,17 @@ static class GamePlay
     public static IEnumerable Press(int button)
     {
         Button(button, true);
-        for (int i = 0; i < 4; i++) yield return null;
+        for (int i = 0; i < 3; i++) yield return null;
         Button(button, false);
-        for (int i = 0; i < 4; i++) yield return null;
+        for (int i = 0; i < 3; i++) yield return null;
     }
 
     public static IEnumerable Push(int axis, short value)
     {
         Axis(axis, value);
-        for (int i = 0; i < 4; i++) yield return null;
+        for (int i = 0; i < 3; i++) yield return null;
         Axis(axis, 0);
-        for (int i = 0; i < 4; i++) yield return null;
+        for (int i = 0; i < 3; i++) yield return null;
     }
 
     public static IGameMode Mode(MainGame game)
@@ -64,15 +87,21 @@ static class GamePlay
     // Plays the script until it ends (then the game is told to exit) or the game exits by itself.
     public static void Play(Func<MainGame, IEnumerable> script, int maxFrames = 5000)
     {
-        using (MainGame game = new MainGame())
-        {
-            pad = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
-            Runner runner = new Runner(game, script(game).GetEnumerator(), maxFrames);
-            game.Components.Add(runner);
-            game.Run();
-            if (runner.Failure != null)
-                throw runner.Failure;
-        }
+        // As at the program's start.
+        GameHelper.HighScore = new Highscore();
+        GameHelper.Seed = 1;
+        GameHelper.Skill = 2;
+        GameHelper.NeedsPlayer = true;
+        GameHelper.device = null;
+        // Not disposed: once SDL has quit, Mesa's GLX crashes on the next game's GL context.
+        MainGame game = new MainGame();
+        Connect();
+        Runner runner = new Runner(game, script(game).GetEnumerator(), maxFrames);
+        game.Components.Add(runner);
+        game.Run();
+        Disconnect();
+        if (runner.Failure != null)
+            throw runner.Failure;
     }
 
     class Runner : GameComponent

@@ -338,6 +338,7 @@ namespace Globoid
             if (gameTime.TotalGameTime.TotalMilliseconds - lastColorChange > 10 && !isPlayerDead)
             {
                 lastColorChange = gameTime.TotalGameTime.TotalMilliseconds;
+                UpdateColors();
             }
 
             if (gameTime.TotalGameTime.TotalMilliseconds - vibrateStart > 750 && isVibrating)
