@@ -41,11 +41,6 @@ static class GamePlay
         SDL_PushEvent(sdlEvent);
     }
 
-    public static void Button(int button, bool down)
-    {
-        SDL_JoystickSetVirtualButton(pad, button, (byte)(down ? 1 : 0));
-    }
-
     public static void Axis(int axis, short value)
     {
         SDL_JoystickSetVirtualAxis(pad, axis, value);
@@ -54,9 +49,9 @@ static class GamePlay
     // Presses and releases a button, a few frames each.
     public static IEnumerable Press(int button)
     {
-        Button(button, true);
+        SDL_JoystickSetVirtualButton(pad, button, 1);
         for (int i = 0; i < 3; i++) yield return null;
-        Button(button, false);
+        SDL_JoystickSetVirtualButton(pad, button, 0);
         for (int i = 0; i < 3; i++) yield return null;
     }
 
@@ -70,7 +65,7 @@ static class GamePlay
 
     public static IGameMode Mode(MainGame game)
     {
-        return (IGameMode)typeof(MainGame).GetField("currentMode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+        return Field<IGameMode>(game, "currentMode");
     }
 
     public static T Field<T>(object owner, string name)
