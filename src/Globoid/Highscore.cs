@@ -32,7 +32,7 @@ namespace Globoid {
 			if (device == null)
 				return;
 			try {
-				StorageContainer container = device.OpenContainer(ContainerName);
+				using StorageContainer container = device.OpenContainer(ContainerName);
 				string path = System.IO.Path.Combine(container.Path, HighScoreFilename);
 				Stream stream = System.IO.File.Open(path, FileMode.Create);
 				XmlSerializer xmlSerializer = new XmlSerializer(typeof(Highscore));
@@ -41,7 +41,6 @@ namespace Globoid {
 				}
 				catch (Exception) { }
 				stream.Close();
-				container.Dispose();
 			}
 			catch (Exception) { }
 		}
@@ -51,7 +50,7 @@ namespace Globoid {
 			if (device == null)
 				return retVal;
 			try {
-				StorageContainer container = device.OpenContainer(ContainerName);
+				using StorageContainer container = device.OpenContainer(ContainerName);
 				string path = System.IO.Path.Combine(container.Path, HighScoreFilename);
 				if (File.Exists(path) && !Guide.IsTrialMode) {
 					Stream stream = System.IO.File.Open(path, FileMode.OpenOrCreate);
@@ -60,11 +59,9 @@ namespace Globoid {
 						retVal = (Highscore)xmlSerializer.Deserialize(stream);
 					} catch (Exception) {
 						stream.Close();
-						container.Dispose();
 						return retVal;
 					}
 					stream.Close();
-					container.Dispose();
 				}
 			}
 			catch (Exception) { }
