@@ -16,6 +16,7 @@ static class GamePlay
     [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte down);
     [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
     [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickDetachVirtual(int index);
+    [DllImport("libSDL2-2.0.so.0")] static extern void SDL_JoystickUpdate();
     [DllImport("libSDL2-2.0.so.0")] static extern uint SDL_GetWindowID(IntPtr window);
     [DllImport("libSDL2-2.0.so.0")] static extern int SDL_PushEvent(byte[] sdlEvent);
 
@@ -44,14 +45,18 @@ static class GamePlay
     public static void Axis(int axis, short value)
     {
         SDL_JoystickSetVirtualAxis(pad, axis, value);
+        SDL_JoystickUpdate();
     }
 
-    // Presses and releases a button, a few frames each.
+    // Presses and releases a button, a few frames each. The joystick is updated at once, as the
+    // game may run several frames before SDL's next events when it catches up.
     public static IEnumerable Press(int button)
     {
         SDL_JoystickSetVirtualButton(pad, button, 1);
+        SDL_JoystickUpdate();
         for (int i = 0; i < 3; i++) yield return null;
         SDL_JoystickSetVirtualButton(pad, button, 0);
+        SDL_JoystickUpdate();
         for (int i = 0; i < 3; i++) yield return null;
     }
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Globoid;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 public class WaveTests
@@ -227,6 +228,7 @@ public class WaveTests
         GamePlay.Disconnect();
         yield return GamePlay.Until(paused);
         GamePlay.Connect();
+        yield return GamePlay.Until(() => GamePad.GetState(PlayerIndex.One).IsConnected);
         yield return GamePlay.Push(GamePlay.StickY, 32767);
         yield return GamePlay.Press(GamePlay.A);
         Assert.IsType<MainMenu>(GamePlay.Mode(game));
