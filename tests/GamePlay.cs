@@ -42,21 +42,25 @@ static class GamePlay
         SDL_PushEvent(sdlEvent);
     }
 
+    // Axis and Button update the joystick at once, as the game may run several frames before SDL's next events when it catches up.
     public static void Axis(int axis, short value)
     {
         SDL_JoystickSetVirtualAxis(pad, axis, value);
         SDL_JoystickUpdate();
     }
 
-    // Presses and releases a button, a few frames each. The joystick is updated at once, as the
-    // game may run several frames before SDL's next events when it catches up.
+    static void Button(int button, byte down)
+    {
+        SDL_JoystickSetVirtualButton(pad, button, down);
+        SDL_JoystickUpdate();
+    }
+
+    // Presses and releases a button, a few frames each.
     public static IEnumerable Press(int button)
     {
-        SDL_JoystickSetVirtualButton(pad, button, 1);
-        SDL_JoystickUpdate();
+        Button(button, 1);
         for (int i = 0; i < 3; i++) yield return null;
-        SDL_JoystickSetVirtualButton(pad, button, 0);
-        SDL_JoystickUpdate();
+        Button(button, 0);
         for (int i = 0; i < 3; i++) yield return null;
     }
 
