@@ -207,60 +207,60 @@ namespace Globoid
                     
                     if (psuedoRandom.Next(OddsOfBallBuster) == 0)
                     {
-                        AddBomb(new Vector2(256, StartingOffset));
+                        AddBomb(new Vector2(GameHelper.FirstColumn, StartingOffset));
                     }
                     else if (psuedoRandom.Next(OddsOfFrictionBall) == 0)
                     {
-                        AddStop(new Vector2(256, StartingOffset));
+                        AddStop(new Vector2(GameHelper.FirstColumn, StartingOffset));
                     }
                     else
                     {
-                        AddBall(new Vector2(256, StartingOffset));
+                        AddBall(new Vector2(GameHelper.FirstColumn, StartingOffset));
                     }
                 }
                 else if (!shouldDrawBall[0])
                 {
-                    AddPath(new Vector2(256, StartingOffset));
+                    AddPath(new Vector2(GameHelper.FirstColumn, StartingOffset));
                 }
 
                 if (makeFullRow || shouldDrawBall[1] && psuedoRandom.Next(probabilityOfABall) == 0)
                 {
                     if (psuedoRandom.Next(OddsOfBallBuster) == 0)
                     {
-                        AddBomb(new Vector2(512, StartingOffset));
+                        AddBomb(new Vector2(GameHelper.SecondColumn, StartingOffset));
                     }
                     else if (psuedoRandom.Next(OddsOfFrictionBall) == 0)
                     {
-                        AddStop(new Vector2(512, StartingOffset));
+                        AddStop(new Vector2(GameHelper.SecondColumn, StartingOffset));
                     }
                     else
                     {
-                        AddBall(new Vector2(512, StartingOffset));
+                        AddBall(new Vector2(GameHelper.SecondColumn, StartingOffset));
                     }
                 }
                 else if (!shouldDrawBall[1])
                 {
-                    AddPath(new Vector2(512, StartingOffset));
+                    AddPath(new Vector2(GameHelper.SecondColumn, StartingOffset));
                 }
 
                 if (makeFullRow || shouldDrawBall[2] && psuedoRandom.Next(probabilityOfABall) == 0)
                 {
                     if (psuedoRandom.Next(OddsOfBallBuster) == 0)
                     {
-                        AddBomb(new Vector2(768, StartingOffset));
+                        AddBomb(new Vector2(GameHelper.ThirdColumn, StartingOffset));
                     }
                     else if (psuedoRandom.Next(OddsOfFrictionBall) == 0)
                     {
-                        AddStop(new Vector2(768, StartingOffset));
+                        AddStop(new Vector2(GameHelper.ThirdColumn, StartingOffset));
                     }
                     else
                     {
-                        AddBall(new Vector2(768, StartingOffset));
+                        AddBall(new Vector2(GameHelper.ThirdColumn, StartingOffset));
                     }
                 }
                 else if (!shouldDrawBall[2])
                 {
-                    AddPath(new Vector2(768, StartingOffset));
+                    AddPath(new Vector2(GameHelper.ThirdColumn, StartingOffset));
                 }
 
 
@@ -268,20 +268,20 @@ namespace Globoid
                 {
                     if (psuedoRandom.Next(OddsOfBallBuster) == 0)
                     {
-                        AddBomb(new Vector2(1024, StartingOffset));
+                        AddBomb(new Vector2(GameHelper.FourthColumn, StartingOffset));
                     }
                     else if (psuedoRandom.Next(OddsOfFrictionBall) == 0)
                     {
-                        AddStop(new Vector2(1024, StartingOffset));
+                        AddStop(new Vector2(GameHelper.FourthColumn, StartingOffset));
                     }
                     else
                     {
-                        AddBall(new Vector2(1024, StartingOffset));
+                        AddBall(new Vector2(GameHelper.FourthColumn, StartingOffset));
                     }
                 }
                 else if (!shouldDrawBall[3])
                 {
-                    AddPath(new Vector2(1024, StartingOffset));
+                    AddPath(new Vector2(GameHelper.FourthColumn, StartingOffset));
                 }
             }
         }
@@ -535,16 +535,16 @@ namespace Globoid
             switch (this.column)
             {
                 case 0:
-                    playerVector.X = 256 - player.Width / 2;
+                    playerVector.X = GameHelper.FirstColumn - player.Width / 2;
                     break;
                 case 1:
-                    playerVector.X = 512 - player.Width / 2;
+                    playerVector.X = GameHelper.SecondColumn - player.Width / 2;
                     break;
                 case 2:
-                    playerVector.X = 768 - player.Width / 2;
+                    playerVector.X = GameHelper.ThirdColumn - player.Width / 2;
                     break;
                 case 3:
-                    playerVector.X = 1024 - player.Width / 2;
+                    playerVector.X = GameHelper.FourthColumn - player.Width / 2;
                     break;
             }
             if (this.playerRealVector.X == 0)
