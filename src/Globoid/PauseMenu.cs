@@ -9,14 +9,14 @@ namespace Globoid
     {
         Texture2D background;
 
-        Color backgroundColor = new Color(Color.White, (byte)0);
+        Color backgroundColor = new Color(Color.White, 0);
 
         bool startSelected = true, needsSelect, needsYUpChange, needsYDownChange;
         Vector2 startVector = new Vector2(522 - 15, 378 - 15),
                  exitVector = new Vector2(562 - 15, 438 - 15);
 
-        Color startBlack = new Color(Color.Black, (byte)240), startWhite = new Color(Color.LightGray, (byte)0), startOther = new Color(Color.White, (byte)60),
-              exitBlack = new Color(Color.Black, (byte)0), exitWhite = new Color(Color.LightGray, (byte)200), exitOther = new Color(Color.White, (byte)00);
+        Color startBlack = new Color(Color.Black, 240), startWhite = new Color(Color.LightGray, 0), startOther = new Color(Color.White, 60),
+              exitBlack = new Color(Color.Black, 0), exitWhite = new Color(Color.LightGray, 200), exitOther = new Color(Color.White, 0);
 
         public PauseMenu()
         {

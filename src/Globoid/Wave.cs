@@ -654,7 +654,7 @@ namespace Globoid
             Stop s = new Stop();
             s.LoadContent(this.content);
             s.ScreenLocation = loc;
-            screenSprites.Add((ScreenSprite)s);
+            screenSprites.Add(s);
 
 
         }
@@ -663,7 +663,7 @@ namespace Globoid
             Bomb b = new Bomb();
             b.LoadContent(this.content);
             b.ScreenLocation = loc;
-            screenSprites.Add((ScreenSprite)b);
+            screenSprites.Add(b);
 
 
         }
@@ -674,7 +674,7 @@ namespace Globoid
                 MazePath p = new MazePath();
                 p.LoadContent(this.content);
                 p.ScreenLocation = loc;
-                screenSprites.Add((ScreenSprite)p);
+                screenSprites.Add(p);
             }
 
         }
@@ -683,7 +683,7 @@ namespace Globoid
             Ball b = new Ball();
             b.LoadContent(this.content);
             b.ScreenLocation = loc;
-            screenSprites.Add((ScreenSprite)b);
+            screenSprites.Add(b);
         }
 
         protected void CreateTinyExplosion(float x, float y, Color c)
@@ -693,7 +693,7 @@ namespace Globoid
             explosion.LoadContent(this.content);
 
             // Add the explosion to our list
-            explosions.Add((ScreenSprite)explosion);
+            explosions.Add(explosion);
         }
         protected void CreateSmallExplosion(float x, float y, Color c)
         {
@@ -702,7 +702,7 @@ namespace Globoid
             explosion.LoadContent(this.content);
 
             // Add the explosion to our list
-            explosions.Add((ScreenSprite)explosion);
+            explosions.Add(explosion);
         }
         protected void CreateMediumExplosion(float x, float y, Color c)
         {
@@ -712,7 +712,7 @@ namespace Globoid
             explosion.LoadContent(this.content);
 
             // Add the explosion to our list
-            explosions.Add((ScreenSprite)explosion);
+            explosions.Add(explosion);
         }
         /// <summary>
         /// See if I have had collisions with anything

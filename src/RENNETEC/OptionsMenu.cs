@@ -13,7 +13,7 @@ namespace Globoid
         private object stateobj = "Select storage device:";
         private Texture2D background;
         private bool isTrial = true;
-        private Color backgroundColor = new Color(Color.White, (byte)0);        
+        private Color backgroundColor = new Color(Color.White, 0);        
         private int index;
         private bool needsSelect;
         private bool needsYUpChange;
@@ -22,24 +22,24 @@ namespace Globoid
         private bool needsXRightChange;
 
         private Vector2 startVector = new Vector2(467.0f, 303.0f);
-        private Color startBlack = new Color(Color.Black, (byte)240);
-        private Color startWhite = new Color(Color.LightGray, (byte)0);
-        private Color startOther = new Color(Color.White, (byte)60);
+        private Color startBlack = new Color(Color.Black, 240);
+        private Color startWhite = new Color(Color.LightGray, 0);
+        private Color startOther = new Color(Color.White, 60);
 
         private Vector2 hsVector = new Vector2(507.0f, 363.0f);
-        private Color hsBlack = new Color(Color.Black, (byte)0);
-        private Color hsWhite = new Color(Color.LightGray, (byte)200);
-        private Color hsOther = new Color(Color.White, (byte)0);
+        private Color hsBlack = new Color(Color.Black, 0);
+        private Color hsWhite = new Color(Color.LightGray, 200);
+        private Color hsOther = new Color(Color.White, 0);
 
         private Vector2 helpVector = new Vector2(547.0f, 423.0f);
-        private Color helpBlack = new Color(Color.Black, (byte)0);
-        private Color helpWhite = new Color(Color.LightGray, (byte)200);
-        private Color helpOther = new Color(Color.White, (byte)0);
+        private Color helpBlack = new Color(Color.Black, 0);
+        private Color helpWhite = new Color(Color.LightGray, 200);
+        private Color helpOther = new Color(Color.White, 0);
 
         private Vector2 exitVector = new Vector2(587.0f, 483.0f);
-        private Color exitBlack = new Color(Color.Black, (byte)0);
-        private Color exitWhite = new Color(Color.LightGray, (byte)200);
-        private Color exitOther = new Color(Color.White, (byte)0);
+        private Color exitBlack = new Color(Color.Black, 0);
+        private Color exitWhite = new Color(Color.LightGray, 200);
+        private Color exitOther = new Color(Color.White, 0);
 
         public override void Initialize()
         {
@@ -311,7 +311,7 @@ namespace Globoid
 
                 if (index == 0 || index == 1)
                 {
-                    spriteBatch.DrawString(menuS, "move stick left and right to change", new Vector2(340.0f, 580.0f), new Color(Color.White, (byte)80));
+                    spriteBatch.DrawString(menuS, "move stick left and right to change", new Vector2(340.0f, 580.0f), new Color(Color.White, 80));
                 }
             }
         }
