@@ -76,38 +76,30 @@ namespace Globoid {
 			isTrial = Guide.IsTrialMode;
             if (GameHelper.NeedsPlayer) {
                 for (PlayerIndex pi = PlayerIndex.One; pi <= PlayerIndex.Four; pi++) {
-                    GamePadState gps = GamePad.GetState(pi);
-                    if (gps.Buttons.A == ButtonState.Pressed) {
+                    if (GamePad.GetState(pi).Buttons.A == ButtonState.Pressed) {
                         GameHelper.soundBank.PlayCue("Select"); 
                         GameHelper.PlayerIndex = pi;
                         GameHelper.gamer = Gamer.SignedInGamers[pi];
                         GameHelper.NeedsPlayer = false;
                     }
                 }
-                KeyboardState kbs = Keyboard.GetState();
-                if (kbs.IsKeyDown(Keys.Space)) {
+                if (Keyboard.GetState().IsKeyDown(Keys.Space)) {
                     GameHelper.PlayerIndex = PlayerIndex.One;
                     GameHelper.NeedsPlayer = false;
                 }
             }
             
             else {
-                GamePadState gps = GamePad.GetState(GameHelper.PlayerIndex);
-                if (gps.Buttons.A == ButtonState.Released) {
-                    KeyboardState kbs = Keyboard.GetState();
-                    if (kbs.IsKeyUp(Keys.Space))
+                if (GamePad.GetState(GameHelper.PlayerIndex).Buttons.A == ButtonState.Released) {
+                    if (Keyboard.GetState().IsKeyUp(Keys.Space))
                         needsSelect = true;
                 }
-                KeyboardState kbsup = Keyboard.GetState();
-                if (kbsup.IsKeyUp(Keys.Up)) {
-                    GamePadState gpsup = GamePad.GetState(GameHelper.PlayerIndex);
-                    if (gpsup.ThumbSticks.Left.Y == 0)
+                if (Keyboard.GetState().IsKeyUp(Keys.Up)) {
+                    if (GamePad.GetState(GameHelper.PlayerIndex).ThumbSticks.Left.Y == 0)
                         needsYUpChange = true;
                 }
-                KeyboardState kbsdown = Keyboard.GetState();
-                if (kbsdown.IsKeyUp(Keys.Down)) {
-                    GamePadState gpsdown = GamePad.GetState(GameHelper.PlayerIndex);
-                    if (gpsdown.ThumbSticks.Left.Y == 0)
+                if (Keyboard.GetState().IsKeyUp(Keys.Down)) {
+                    if (GamePad.GetState(GameHelper.PlayerIndex).ThumbSticks.Left.Y == 0)
                         needsYDownChange = true;
                 }
                 UpdateMenuItems(gameTime);
