@@ -83,7 +83,7 @@ public class MenuTests
         Assert.IsType<MainMenu>(GamePlay.Mode(game));
         yield return GamePlay.Press(GamePlay.A);
         Assert.Equal(3, GamePlay.Field<int>(GamePlay.Mode(game), "Seed"));
-        Assert.Equal(1, GamePlay.Field<int>(GamePlay.Mode(game), "diffuculty"));
+        Assert.Equal(1, GamePlay.Field<int>(GamePlay.Mode(game), "difficulty"));
     }
 
     [Fact]

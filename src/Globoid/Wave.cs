@@ -44,8 +44,8 @@ namespace Globoid
         private double vibrateStart = 0;
         private bool isTrial = true;
         private Color white = new Color(Color.White, 0);
-        private int diffuculty = 0;
-        private System.Random psuedoRandom;
+        private int difficulty = 0;
+        private System.Random pseudoRandom;
         private IGameMode pauseMode = null;
         protected List<ScreenSprite> screenSprites = new List<ScreenSprite>();
         protected List<ScreenSprite> explosions = new List<ScreenSprite>();
@@ -62,7 +62,7 @@ namespace Globoid
 
 
         private int Seed = 1;
-        public Wave(int seed, int diffuculty)
+        public Wave(int seed, int difficulty)
         {
             nextColor = new Color[5];
             nextColor[0] = new Color(82, 191, 255);
@@ -72,9 +72,9 @@ namespace Globoid
             nextColor[4] = new Color(82, 255, 135);
             
             Seed = seed;
-            this.diffuculty = diffuculty;
+            this.difficulty = difficulty;
 
-            switch (diffuculty)
+            switch (difficulty)
             {
                 case 1:
                     GameHelper.MinMoveAmount = 3;
@@ -106,7 +106,7 @@ namespace Globoid
                     break;
             }
 
-            psuedoRandom = new System.Random(Seed);
+            pseudoRandom = new System.Random(Seed);
         }
         public virtual void LoadContent(ContentManager content)
         {
@@ -152,7 +152,7 @@ namespace Globoid
         {
             bool makeFullRow = false;
             offset += GameHelper.MoveAmount;
-            if (level > this.StartFullRows && psuedoRandom.Next(40) == 0)
+            if (level > this.StartFullRows && pseudoRandom.Next(40) == 0)
             {
                 makeFullRow = true;
             }
@@ -181,7 +181,7 @@ namespace Globoid
                 shouldDrawBall[clearColumn] = false;
 
 
-                switch (psuedoRandom.Next(3))
+                switch (pseudoRandom.Next(3))
                 {
                     case 0:
                         if (clearColumn>0)
@@ -202,14 +202,14 @@ namespace Globoid
                         break;
                 }
 
-                if (makeFullRow || shouldDrawBall[0] && psuedoRandom.Next(probabilityOfABall) == 0)
+                if (makeFullRow || shouldDrawBall[0] && pseudoRandom.Next(probabilityOfABall) == 0)
                 {
                     
-                    if (psuedoRandom.Next(OddsOfBallBuster) == 0)
+                    if (pseudoRandom.Next(OddsOfBallBuster) == 0)
                     {
                         AddBomb(new Vector2(GameHelper.FirstColumn, StartingOffset));
                     }
-                    else if (psuedoRandom.Next(OddsOfFrictionBall) == 0)
+                    else if (pseudoRandom.Next(OddsOfFrictionBall) == 0)
                     {
                         AddStop(new Vector2(GameHelper.FirstColumn, StartingOffset));
                     }
@@ -223,13 +223,13 @@ namespace Globoid
                     AddPath(new Vector2(GameHelper.FirstColumn, StartingOffset));
                 }
 
-                if (makeFullRow || shouldDrawBall[1] && psuedoRandom.Next(probabilityOfABall) == 0)
+                if (makeFullRow || shouldDrawBall[1] && pseudoRandom.Next(probabilityOfABall) == 0)
                 {
-                    if (psuedoRandom.Next(OddsOfBallBuster) == 0)
+                    if (pseudoRandom.Next(OddsOfBallBuster) == 0)
                     {
                         AddBomb(new Vector2(GameHelper.SecondColumn, StartingOffset));
                     }
-                    else if (psuedoRandom.Next(OddsOfFrictionBall) == 0)
+                    else if (pseudoRandom.Next(OddsOfFrictionBall) == 0)
                     {
                         AddStop(new Vector2(GameHelper.SecondColumn, StartingOffset));
                     }
@@ -243,13 +243,13 @@ namespace Globoid
                     AddPath(new Vector2(GameHelper.SecondColumn, StartingOffset));
                 }
 
-                if (makeFullRow || shouldDrawBall[2] && psuedoRandom.Next(probabilityOfABall) == 0)
+                if (makeFullRow || shouldDrawBall[2] && pseudoRandom.Next(probabilityOfABall) == 0)
                 {
-                    if (psuedoRandom.Next(OddsOfBallBuster) == 0)
+                    if (pseudoRandom.Next(OddsOfBallBuster) == 0)
                     {
                         AddBomb(new Vector2(GameHelper.ThirdColumn, StartingOffset));
                     }
-                    else if (psuedoRandom.Next(OddsOfFrictionBall) == 0)
+                    else if (pseudoRandom.Next(OddsOfFrictionBall) == 0)
                     {
                         AddStop(new Vector2(GameHelper.ThirdColumn, StartingOffset));
                     }
@@ -264,13 +264,13 @@ namespace Globoid
                 }
 
 
-                if (makeFullRow || shouldDrawBall[3] && psuedoRandom.Next(probabilityOfABall) == 0)
+                if (makeFullRow || shouldDrawBall[3] && pseudoRandom.Next(probabilityOfABall) == 0)
                 {
-                    if (psuedoRandom.Next(OddsOfBallBuster) == 0)
+                    if (pseudoRandom.Next(OddsOfBallBuster) == 0)
                     {
                         AddBomb(new Vector2(GameHelper.FourthColumn, StartingOffset));
                     }
-                    else if (psuedoRandom.Next(OddsOfFrictionBall) == 0)
+                    else if (pseudoRandom.Next(OddsOfFrictionBall) == 0)
                     {
                         AddStop(new Vector2(GameHelper.FourthColumn, StartingOffset));
                     }
