@@ -37,13 +37,13 @@ namespace Globoid {
 		public void UnloadContent() {
 		}
 
-		private static void BringIn(ref Color A1, ref Color A2, ref Color A3) {
-			if (A1.A < 240)
-				A1.A += 20;
-			if (A2.A > 0)
-				A2.A -= 20;
-			if (A3.A < 60)
-				A3.A += 4;
+		private static void BringIn(ref Color black, ref Color white, ref Color other) {
+			if (black.A < 240)
+				black.A += 20;
+			if (white.A > 0)
+				white.A -= 20;
+			if (other.A < 60)
+				other.A += 4;
 		}
 
 		public void Update(GameTime gameTime) {
