@@ -723,7 +723,7 @@ namespace Globoid
             {
                 if (!(sprite is MazePath))
                 {
-                    if (GameHelper.RectanglesIntersect(new Vector2(sprite.ScreenLocation.X + sprite.Width / 2, sprite.ScreenLocation.Y + sprite.Width / 2),
+                    if (GameHelper.CirclesIntersect(new Vector2(sprite.ScreenLocation.X + sprite.Width / 2, sprite.ScreenLocation.Y + sprite.Width / 2),
                         new Vector2(playerRealVector.X, playerRealVector.Y + player.Width / 2), player.Width, sprite.Width))
                     {
                         sprite.HadCollision = true;

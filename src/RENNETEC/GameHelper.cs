@@ -39,7 +39,7 @@ namespace Globoid
         public static StorageDevice device;
         public static PlayerIndex PlayerIndex = PlayerIndex.One;
 
-        public static bool RectanglesIntersect(Vector2 a, Vector2 b, float width1, float width2) 
+        public static bool CirclesIntersect(Vector2 a, Vector2 b, float width1, float width2) 
         {
             float distanceSquared = ((b.X - a.X) * (b.X - a.X)) + ((b.Y - a.Y) * (b.Y - a.Y));
             float distance = (float)Math.Sqrt(distanceSquared);
